@@ -1,0 +1,7 @@
+namespace FunctionalCollections
+{
+    public readonly struct Empty
+    {
+        public static Empty Instance { get; } = new();
+    }
+}
