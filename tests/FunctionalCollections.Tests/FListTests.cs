@@ -85,6 +85,11 @@ public class FListTests
         Assert.True(FList<int>.Empty != zero);
         Assert.True(zero != FList<int>.Empty);
         Assert.False(xs.Equals((object)"x"));
+
+        FList<int>? none = null;
+        Assert.True(none == null);
+        Assert.False(none != null);
+        Assert.False(none == xs);
     }
 
     [Fact]

@@ -159,8 +159,8 @@ public sealed class FList<T> : IEquatable<FList<T>>, IEnumerable<T>
         return HashCode.Combine(_head, _tail, IsEmpty);
     }
 
-    public static bool operator ==(FList<T> @this, FList<T> other) => @this.Equals(other);
-    public static bool operator !=(FList<T> @this, FList<T> other) => !(@this == other);
+    public static bool operator ==(FList<T>? @this, FList<T>? other) => Equals(@this, other);
+    public static bool operator !=(FList<T>? @this, FList<T>? other) => !(@this == other);
     public static implicit operator FList<T>(Empty _) => Empty;
 
     public override string ToString()
