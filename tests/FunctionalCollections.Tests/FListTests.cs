@@ -72,6 +72,11 @@ public class FListTests
         Assert.True(a.Equals(b));
         Assert.True(a == b);
         Assert.Equal(a.GetHashCode(), b.GetHashCode());
+
+        FList<int> longA = FList.CreateRange(Enumerable.Range(0, 1_000_000));
+        FList<int> longB = FList.CreateRange(Enumerable.Range(0, 1_000_000));
+        Assert.True(longA.Equals(longB));
+        Assert.Equal(longA.GetHashCode(), longB.GetHashCode());
     }
 
     [Fact]

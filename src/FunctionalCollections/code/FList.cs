@@ -145,8 +145,21 @@ public sealed class FList<T> : IEquatable<FList<T>>, IEnumerable<T>
             return true;
         }
 
-        return EqualityComparer<T>.Default.Equals(_head, other._head) &&
-               Equals(_tail, other._tail);
+        FList<T> current = this;
+
+        // Walk both lists in a loop, so long lists don't overflow the stack
+        while (!current.IsEmpty && !other.IsEmpty && !ReferenceEquals(current, other))
+        {
+            if (!EqualityComparer<T>.Default.Equals(current._head, other._head))
+            {
+                return false;
+            }
+
+            current = current._tail;
+            other = other._tail;
+        }
+
+        return ReferenceEquals(current, other);
     }
 
     public override bool Equals(object? obj)
@@ -156,7 +169,14 @@ public sealed class FList<T> : IEquatable<FList<T>>, IEnumerable<T>
 
     public override int GetHashCode()
     {
-        return HashCode.Combine(_head, _tail, IsEmpty);
+        HashCode hash = new();
+
+        foreach (T element in this)
+        {
+            hash.Add(element);
+        }
+
+        return hash.ToHashCode();
     }
 
     public static bool operator ==(FList<T>? @this, FList<T>? other) => Equals(@this, other);
