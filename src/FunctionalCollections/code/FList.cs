@@ -84,7 +84,7 @@ public static class FList
 [CollectionBuilder(typeof(FList), nameof(FList.CreateRange))]
 public sealed class FList<T> : IEquatable<FList<T>>, IEnumerable<T>
 {
-    private static readonly Lazy<FList<T>> _lazy = new(() => new FList<T>());
+    private static readonly Lazy<FList<T>> _empty = new(() => new FList<T>());
 
     private readonly FList<T> _tail;
 
@@ -114,7 +114,7 @@ public sealed class FList<T> : IEquatable<FList<T>>, IEnumerable<T>
 
     internal FList<T> Cons(T element) => Cons(element, this);
 
-    public static FList<T> Empty => _lazy.Value;
+    public static FList<T> Empty => _empty.Value;
 
     public IEnumerator<T> GetEnumerator()
     {
